@@ -1,0 +1,83 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Clock : MonoBehaviour {
+    bool active;
+    public AudioSource ausZvon;
+    AudioSource aus;
+    public AudioClip soundZvon;
+    public AudioClip[] clockTicksSounds;
+    public GameObject arrowHour, arrowMin, arrowSec;
+    int hour, min, sec;
+
+    void Awake()
+    {
+        aus = GetComponent<AudioSource>();
+        ausZvon.clip = soundZvon;
+    }
+
+    void Start ()
+    {
+        active = true;
+        StartCoroutine(GetTime());                    // Вызываем корутину
+    }
+
+    IEnumerator GetTime()                      // Корутина
+    {
+        if (active)
+        {
+            int rand = UnityEngine.Random.Range(0, clockTicksSounds.Length);
+            aus.clip = clockTicksSounds[rand];
+            aus.Play();
+            // 30 degrees per hour, 6 per minute and per second. Hours 13 to 23 go past 360 and
+            // wrap to the same spot.
+            hour = DateTime.Now.Hour * 30;
+            min = DateTime.Now.Minute * 6;
+            sec = DateTime.Now.Second * 6;
+
+            // min / 15 is integer division; at 3:30, hour is 90 and min 180, so the hand sits at
+            // 102 degrees.
+            arrowHour.transform.localEulerAngles = new Vector3(0, 0, hour + min / 15);
+            arrowMin.transform.localEulerAngles = new Vector3(0, 0, min);
+            arrowSec.transform.localEulerAngles = new Vector3(0, 0, sec);
+
+            yield return new WaitForSeconds(1.0f);
+            // Chimes only when this check lands exactly on second 0 of 12:00 or 0:00.
+            if (DateTime.Now.Hour == 12 || DateTime.Now.Hour == 0)
+            {
+                if (DateTime.Now.Minute == 0)
+                {
+                    if (DateTime.Now.Second == 0)
+                    {
+                        ausZvon.Play();
+                    }
+                }
+            }
+            // Restarts itself rather than looping; once active is false, the chain ends after the
+            // current wait.
+            StartCoroutine(GetTime());
+        }
+    }
+
+    public bool ActiveClock
+    {
+        get
+        {
+            return active;
+        }
+        set
+        {
+            bool wasActive = active;
+            active = value;
+            // Only a change from false to true starts a chain, so setting true while it is running
+            // adds none.
+            if (active && !wasActive)
+            {
+                StartCoroutine(GetTime());
+            }
+
+        }
+    }
+}
