@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// One test a job, through the example's scenes and commands, then the rules the jobs rest on.
+/// </summary>
+public class JobTests
+{
+    static List<string> Play(params string[] commands)
+    {
+        Game.Start();
+        foreach (string command in commands) Game.Command(command);
+        return Host.Log;
+    }
+
+    static T Get<T>(string name) => GameObject.Find(name).GetComponentInChildren<T>();
+
+    [Fact]
+    public void DoorOpensAndClosesWithItsPromptAndRefusalsLeaveDoorsShut()
+    {
+        List<string> log = Play("use RoomDoor", "use RoomDoor", "wait 1", "use RoomDoor", "use RoomDoor", "wait 1",
+            "use KeyDoor", "use LockedDoor", "use SecretDoor");
+        Assert.Equal(new[] { "message HUDTextGrab: Close the door", "message HUDTextGrab: Open the door" },
+            log.Where(l => l.StartsWith("message HUDTextGrab")).Take(2));
+        Assert.Single(log, "RoomDoor animation DoorOpen");
+        Assert.Single(log, "RoomDoor animation DoorClose");
+        Assert.Contains("message HUDTextPickupUsed: You need four keys to open this door", log);
+        Assert.Equal(3, log.Count(l => l == "message HUDTextGrab: Locked"));
+        Assert.All(new[] { "RoomDoor", "KeyDoor", "LockedDoor", "SecretDoor" }, d => Assert.False(Get<Doors>(d).OpenDoor));
+    }
+
+    [Fact]
+    public void DoorEffectsRun()
+    {
+        List<string> log = Play("use RoomDoor", "use ScareDoor", "wait 7");
+        Assert.Contains("message Wind: True", log);
+        Assert.Contains("Doll hidden", log);
+        Assert.Equal(10f, vp_LocalPlayer.Camera.ShakeAmplitude.x);
+        Assert.Contains("Player sound heartbeat", log);
+        Assert.False(Get<EvilnessaAI>("Player").sourceHeartbeat.isPlaying);
+        Play("use ScreamDoor", "wait 1");
+        Assert.DoesNotContain("Evilnessa shown", log);
+        Game.Command("wait 0.3");
+        Assert.Contains("Evilnessa shown", log);
+        Assert.Equal(0.5f, Get<UnityStandardAssets.ImageEffects.NoiseAndScratches>("CameraEvilnessa").grainIntensityMax);
+    }
+}
