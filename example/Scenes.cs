@@ -147,6 +147,7 @@ public static class Scenes
         campfireOn.CollFinal = collFinal;
         GameObject lighter = Obj("Lighter");
         lighter.AddComponent<Renderer>();
+        lighter.AddComponent<LighterGrab>().campfire = campfireOn;
         DoorMainEndWeaponOff end = triggerEnd.AddComponent<DoorMainEndWeaponOff>();
         end.type = axeItem;
         end.buttonAttack = buttonAttack;
@@ -155,6 +156,7 @@ public static class Scenes
 
         GameObject fireBook = Obj("FireBook", collFinal);
         Coll(fireBook);
+        Sound(fireBook);
         fireBook.AddComponent<Renderer>();
         FireBookGrab fireBookGrab = fireBook.AddComponent<FireBookGrab>();
         fireBookGrab.bookPickupSound = Clip("book", 2);

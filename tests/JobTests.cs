@@ -48,4 +48,20 @@ public class JobTests
         Assert.Contains("Evilnessa shown", log);
         Assert.Equal(0.5f, Get<UnityStandardAssets.ImageEffects.NoiseAndScratches>("CameraEvilnessa").grainIntensityMax);
     }
+
+    [Fact]
+    public void CampfireIsLitOnlyWithTheLighter()
+    {
+        List<string> log = Play("use Chest", "wait 2", "use Book", "use Axe", "wait 1.5", "enter TriggerEnd", "use Campfire");
+        Assert.Contains("message HUDTextPickupUsed: I have nothing to light it with", log);
+        Assert.DoesNotContain("Fire shown", log);
+        Play("use Chest", "wait 2", "use Book", "use Axe", "wait 1.5", "enter TriggerEnd", "use Lighter", "use Campfire");
+        Assert.Contains("Fire shown", log);
+        Assert.Contains("CollFinal shown", log);
+        Assert.Contains("Campfire sound fire", log);
+        Assert.Contains("message HUDTextPickupUsed: The fire is burning. Throw her book into it.", log);
+        Assert.NotNull(GameObject.Find("Campfire"));
+        Game.Command("wait 2");
+        Assert.Null(GameObject.Find("Campfire"));
+    }
 }
