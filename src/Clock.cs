@@ -37,9 +37,9 @@ public class Clock : MonoBehaviour {
             min = DateTime.Now.Minute * 6;
             sec = DateTime.Now.Second * 6;
 
-            // min / 15 is integer division; at 3:30, hour is 90 and min 180, so the hand sits at
-            // 102 degrees.
-            arrowHour.transform.localEulerAngles = new Vector3(0, 0, hour + min / 15);
+            // The hour hand moves half a degree a minute, min / 12; at 3:30, hour is 90 and min 180,
+            // so the hand sits at 105 degrees.
+            arrowHour.transform.localEulerAngles = new Vector3(0, 0, hour + min / 12);
             arrowMin.transform.localEulerAngles = new Vector3(0, 0, min);
             arrowSec.transform.localEulerAngles = new Vector3(0, 0, sec);
 

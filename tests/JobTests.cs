@@ -19,6 +19,11 @@ public class JobTests
 
     static T Get<T>(string name) => GameObject.Find(name).GetComponentInChildren<T>();
 
+    static float Hand(string name) => GameObject.Find(name).transform.localEulerAngles.z;
+
+    /// <summary>Degrees between two angles, across 360.</summary>
+    static float Off(float a, float b) => System.Math.Abs(((a - b) % 360 + 540) % 360 - 180);
+
     [Fact]
     public void DoorOpensAndClosesWithItsPromptAndRefusalsLeaveDoorsShut()
     {
@@ -63,5 +68,23 @@ public class JobTests
         Assert.NotNull(GameObject.Find("Campfire"));
         Game.Command("wait 2");
         Assert.Null(GameObject.Find("Campfire"));
+    }
+
+    [Fact]
+    public void ClockShowsTheTimeAndTicksWhileActive()
+    {
+        List<string> log = Play();
+        System.DateTime now = System.DateTime.Now;
+        Assert.InRange(Off(Hand("ArrowHour"), now.Hour * 30 + now.Minute / 2f), 0, 0.5f);
+        Assert.InRange(Off(Hand("ArrowMin"), now.Minute * 6), 0, 6);
+        Assert.InRange(Off(Hand("ArrowSec"), now.Second * 6), 0, 6);
+        Game.Command("wait 3");
+        Assert.Equal(4, log.Count(l => l.StartsWith("Clock sound tick")));
+        Get<Clock>("Clock").ActiveClock = false;
+        Game.Command("wait 3");
+        Assert.Equal(4, log.Count(l => l.StartsWith("Clock sound tick")));
+        Get<Clock>("Clock").ActiveClock = true;
+        Game.Command("wait 1");
+        Assert.Equal(6, log.Count(l => l.StartsWith("Clock sound tick")));
     }
 }
