@@ -146,7 +146,6 @@ public static class Scenes
         campfireOn.fireGO = Obj("Fire", null, false);
         campfireOn.CollFinal = collFinal;
         GameObject lighter = Obj("Lighter");
-        lighter.AddComponent<Renderer>();
         lighter.AddComponent<LighterGrab>().campfire = campfireOn;
         DoorMainEndWeaponOff end = triggerEnd.AddComponent<DoorMainEndWeaponOff>();
         end.type = axeItem;

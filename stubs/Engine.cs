@@ -287,21 +287,17 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying;
         float vol = 1, blend;
         public float volume { get => vol; set => vol = Math.Clamp(value, 0, 1); }
         public float spatialBlend { get => blend; set => blend = Math.Clamp(value, 0, 1); }
 
         public void Play()
         {
-            isPlaying = true;
             Host.Print($"{name} sound {clip?.name}");
         }
 
-        public void Stop()
-        {
-            isPlaying = false;
-        }
+        /// <summary>Nothing plays on after the printed line, so there is nothing to stop.</summary>
+        public void Stop() { }
     }
 
     public class Animator : Behaviour

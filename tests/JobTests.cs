@@ -49,7 +49,7 @@ public class JobTests
         Assert.Contains("Doll hidden", log);
         Assert.Equal(10f, vp_LocalPlayer.Camera.ShakeAmplitude.x);
         Assert.Contains("Player sound heartbeat", log);
-        Assert.False(Get<EvilnessaAI>("Player").sourceHeartbeat.isPlaying);
+        Assert.Equal(0, Get<EvilnessaAI>("Player").sourceHeartbeat.volume);
         Play("use ScreamDoor", "wait 1");
         Assert.DoesNotContain("Evilnessa shown", log);
         Game.Command("wait 0.3");
