@@ -67,7 +67,7 @@ namespace UnityEngine
             Host.Print(name + (value ? " shown" : " hidden"));
             if (Host.building || was == activeInHierarchy) return;
             if (value) Host.Wake(Tree().ToList());
-            else foreach (MonoBehaviour mb in Tree().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(m => m.enabled)) Host.Call(mb, "OnDisable");
+            else foreach (MonoBehaviour mb in Tree().Where(g => g.activeSelf).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(m => m.enabled)) Host.Call(mb, "OnDisable");
         }
 
         /// <summary>Host side, as the editor adds a component.</summary>
