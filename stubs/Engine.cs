@@ -127,7 +127,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject;
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
+        public override string name => gameObject.name;
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
@@ -359,7 +359,7 @@ namespace UnityEngine
         /// <summary>Text assets only, from Resources/ beside the program.</summary>
         public static T Load<T>(string path) where T : Object
         {
-            return (T)(Object)new TextAsset { name = path, text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt")) };
+            return (T)(Object)new TextAsset { text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt")) };
         }
     }
 

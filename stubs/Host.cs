@@ -12,7 +12,7 @@ namespace UnityEngine
     public static class Host
     {
         /// <summary>Seconds of one frame: 50 frames a second.</summary>
-        public const float Frame = 0.02f;
+        const float Frame = 0.02f;
         public static readonly List<string> Log = new List<string>();
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<GameObject> doomed = new List<GameObject>();
