@@ -72,9 +72,10 @@ public class Clock : MonoBehaviour {
             bool wasActive = active;
             active = value;
             // Only a change from false to true starts a chain, so setting true while it is running
-            // adds none.
+            // adds none; a chain still waiting from before is stopped first.
             if (active && !wasActive)
             {
+                StopAllCoroutines();
                 StartCoroutine(GetTime());
             }
 

@@ -247,15 +247,15 @@ public class Doors : MonoBehaviour {
     void DestroyGO()
     {
         destr = true;
-        // Shake, heartbeat and a fade coroutine are started once for each listed object.
+        // The shake is set for each listed object; the heartbeat and its one fade start after them.
         foreach (GameObject go in destroyGO)
         {
             go.SetActive(false);
             vp_LocalPlayer.Camera.ShakeAmplitude = new Vector3(10.0f, 10.0f, 0.0f);
             vp_LocalPlayer.Camera.ShakeSpeed = 0.1f;
-            sourceHeartbeat.Play();
-            StartCoroutine(HeartbeatOff());
         }
+        sourceHeartbeat.Play();
+        StartCoroutine(HeartbeatOff());
     }
 
     IEnumerator HeartbeatOff()

@@ -250,13 +250,20 @@ namespace UnityEngine
         /// <summary>Runs the routine at once up to its first yield.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Host.StartRoutine(gameObject, routine);
+            return Host.StartRoutine(gameObject, routine, this);
+        }
+
+        /// <summary>Stops the routines this behaviour started.</summary>
+        public void StopAllCoroutines()
+        {
+            Host.StopRoutines(this);
         }
     }
 
     public class Coroutine
     {
         internal GameObject owner;
+        internal MonoBehaviour behaviour;
         internal IEnumerator routine;
         internal double until;
         internal bool endOfFrame;

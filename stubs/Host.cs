@@ -110,11 +110,16 @@ namespace UnityEngine
             return !mb.gameObject.destroyed && mb.gameObject.activeInHierarchy && mb.enabled;
         }
 
-        internal static Coroutine StartRoutine(GameObject owner, IEnumerator routine)
+        internal static Coroutine StartRoutine(GameObject owner, IEnumerator routine, MonoBehaviour behaviour = null)
         {
-            Coroutine c = new Coroutine { owner = owner, routine = routine };
+            Coroutine c = new Coroutine { owner = owner, behaviour = behaviour, routine = routine };
             Advance(c);
             return c;
+        }
+
+        internal static void StopRoutines(MonoBehaviour behaviour)
+        {
+            routines.RemoveAll(c => c.behaviour == behaviour);
         }
 
         static void Advance(Coroutine c)
