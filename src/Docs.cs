@@ -89,7 +89,7 @@ public class Docs : vp_Interactable
         // Toggles pause instead of setting it; CloseDoc toggles it back, so every open must be
         // paired with one close.
         FPPlayer.Pause.Set(!FPPlayer.Pause.Get());
-        HUD_UI.gameObject.SetActive(false);
+        HUD_UI.SetActive(false);
         blur.enabled = true;
         aus.clip = docSound;
         aus.Play();
@@ -100,7 +100,7 @@ public class Docs : vp_Interactable
     {
         docsCount.ButtonDocsClose.GetComponent<Button>().onClick.RemoveAllListeners();
         FPPlayer.Pause.Set(!FPPlayer.Pause.Get()); 
-        HUD_UI.gameObject.SetActive(true);
+        HUD_UI.SetActive(true);
         blur.enabled = false;
         docsCount.DocsUI.SetActive(false);
     }
