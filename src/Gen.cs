@@ -7,24 +7,24 @@ using UnityEngine;
 public class Gen : MonoBehaviour
 {
     public GameObject keyPrefab;
-    List<GameObject> _transformKeyPrefab = new List<GameObject>();
+    List<GameObject> _keySpawnPoints = new List<GameObject>();
     List<GameObject> InstantiateGO = new List<GameObject>();
     public GameObject[] deactiveOnStart;
     public int quantitykeys = 4;
     void Awake()
     {
-        _transformKeyPrefab.AddRange(GameObject.FindGameObjectsWithTag("transformKey"));
+        _keySpawnPoints.AddRange(GameObject.FindGameObjectsWithTag("transformKey"));
 
         // Needs at least quantitykeys spawn points; with fewer, Random.Range(0, 0) returns 0 and
         // the index fails once the list runs out.
         for (int i = 0; i < quantitykeys; i++){
-            int cnt   = Random.Range(0, _transformKeyPrefab.Count);
+            int index = Random.Range(0, _keySpawnPoints.Count);
         GameObject key  = Instantiate(keyPrefab);
-                   key.transform.SetParent(_transformKeyPrefab[cnt].transform);
+                   key.transform.SetParent(_keySpawnPoints[index].transform);
                    key.transform.localPosition = Vector3.zero;
             InstantiateGO.Add(key);
             // Removing the used point keeps two keys off the same spot.
-            _transformKeyPrefab.RemoveAt(cnt);
+            _keySpawnPoints.RemoveAt(index);
         }
     }
     private void Start()
