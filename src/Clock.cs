@@ -10,7 +10,7 @@ public class Clock : MonoBehaviour {
     public AudioClip soundZvon;
     public AudioClip[] clockTicksSounds;
     public GameObject arrowHour, arrowMin, arrowSec;
-    int hour, min, sec;
+    int hourAngle, minAngle, secAngle;
 
     void Awake()
     {
@@ -33,15 +33,15 @@ public class Clock : MonoBehaviour {
             aus.Play();
             // 30 degrees per hour, 6 per minute and per second. Hours 13 to 23 go past 360 and
             // wrap to the same spot.
-            hour = DateTime.Now.Hour * 30;
-            min = DateTime.Now.Minute * 6;
-            sec = DateTime.Now.Second * 6;
+            hourAngle = DateTime.Now.Hour * 30;
+            minAngle = DateTime.Now.Minute * 6;
+            secAngle = DateTime.Now.Second * 6;
 
-            // The hour hand moves half a degree a minute, min / 12; at 3:30, hour is 90 and min 180,
-            // so the hand sits at 105 degrees.
-            arrowHour.transform.localEulerAngles = new Vector3(0, 0, hour + min / 12);
-            arrowMin.transform.localEulerAngles = new Vector3(0, 0, min);
-            arrowSec.transform.localEulerAngles = new Vector3(0, 0, sec);
+            // The hour hand moves half a degree a minute, minAngle / 12; at 3:30, hourAngle is 90 and
+            // minAngle 180, so the hand sits at 105 degrees.
+            arrowHour.transform.localEulerAngles = new Vector3(0, 0, hourAngle + minAngle / 12);
+            arrowMin.transform.localEulerAngles = new Vector3(0, 0, minAngle);
+            arrowSec.transform.localEulerAngles = new Vector3(0, 0, secAngle);
 
             yield return new WaitForSeconds(1.0f);
             // Chimes only when this check lands exactly on second 0 of 12:00 or 0:00.
