@@ -32,7 +32,7 @@ public class EvilnessaAI : MonoBehaviour
     private float timerGameOver;
     public float timer;
     private bool scrimOn;
-    private bool tim, gameOver;
+    private bool timerEnded, gameOver;
     public bool ScrimTimeOff { get; set; }
     private vp_FPInput input;
     private vp_FPCamera cam;
@@ -52,7 +52,7 @@ public class EvilnessaAI : MonoBehaviour
         scrimOn         = false;
         // The countdown stays frozen until another script clears this flag.
         ScrimTimeOff    = true;
-        tim             = false;
+        timerEnded      = false;
         timer           = Random.Range(timerMin, timerMax);
         // Grace period in seconds between the ghost appearing and the player's death.
         timerGameOver   = 3f;
@@ -96,7 +96,7 @@ public class EvilnessaAI : MonoBehaviour
         KeysUI.SetActive(true);
         buttonCloseEyes.SetActive(false);
         scrimOn                             = false;
-        tim                                 = false;
+        timerEnded                          = false;
         noiseOn                             = false;
         timerGameOver                       = 3f;
         noise               .enabled        = false;
@@ -171,11 +171,11 @@ public class EvilnessaAI : MonoBehaviour
         {
             // Keeps the ghost facing the player every frame while the countdown is expired.
             evilnessaGO.transform.LookAt(transform);
-            // tim makes ScrimOn run once per countdown; ScrimOff clears it.
-            if (!tim)
+            // timerEnded makes ScrimOn run once per countdown; ScrimOff clears it.
+            if (!timerEnded)
             {
                 ScrimOn();
-                tim         = true;
+                timerEnded  = true;
             }
         }
         else
