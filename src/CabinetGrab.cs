@@ -3,7 +3,6 @@ using UnityEngine;
 [RequireComponent(typeof(AudioSource))]
 public class CabinetGrab : vp_Interactable {
 
-    bool header;
     [Space(20)]
     private bool opening;
     private bool open;
